@@ -90,6 +90,11 @@ public class gbnAmazon : MonoBehaviour {
 	
 	void OnGUI () {
 	
+		if(gbnTest)
+		{
+			centered = GUILayout.Window(0, CenterRect(centered), DoWindow, "Amazon Ads test");
+		}
+		
 		if(gbnIsBanner)
 		{
 			if(!showBanner)

@@ -112,4 +112,18 @@ public class AdsTests {
 		Assert.Equal(1, Count("Amazon interstitial shown"));
 		Assert.Equal(1, amazon.showNum);
 	}
+
+	[Theory]
+	[InlineData(true, 1)]
+	[InlineData(false, 0)]
+	public void AmazonTestWindowShowsACachedInterstitialAndABanner(bool test, int shown) {
+		Amazon("sample-app-id").gbnTest = test;
+		foreach(string button in new[] { "Show cached interstitial", "Cache an interstitial", "Show cached interstitial", "Create 728x90 banner, bottom-center" }) {
+			Engine.Click(button);
+			Engine.Run(0.1f);
+		}
+		Assert.Equal(shown, Count("Amazon interstitial shown"));
+		Assert.Equal(shown, Count("Interstitial dismissed"));
+		Assert.Equal(shown, Count("Amazon banner Leaderboard at Bottom"));
+	}
 }
