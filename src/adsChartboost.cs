@@ -28,7 +28,7 @@ public class adsChartboost : MonoBehaviour {
 	public void ShowIn()
 	{
 		showNum++;
-		Chartboost.showInterstitial(ChartboostSDK.CBLocation.Default);
+		Chartboost.showInterstitial(CBLocation.Default);
 	}
 	
 	// Update is called once per frame
