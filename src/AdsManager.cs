@@ -19,20 +19,20 @@ public class AdsManager : MonoBehaviour {
 	{
 		if(AdsType == "google")
 		{
-			adsChartboost api = GameObject.Find("GoogleAds").transform.Find("adsChartboost").GetComponent<adsChartboost>();
-			if(api.showNum == 0)
+			adsChartboost chartboost = GameObject.Find("GoogleAds").transform.Find("adsChartboost").GetComponent<adsChartboost>();
+			if(chartboost.showNum == 0)
 			{
-				api.ShowIn();
+				chartboost.ShowIn();
 				Debug.LogWarning("SHOW FINAL INTERSTETIAL");
 			}
 		}
 		
 		if(AdsType == "amazon")
 		{
-			gbnAmazon api2 = GameObject.Find("AmazonAds").transform.Find("gbnAmazon").GetComponent<gbnAmazon>();
-			if(api2.showNum == 0)
+			gbnAmazon amazon = GameObject.Find("AmazonAds").transform.Find("gbnAmazon").GetComponent<gbnAmazon>();
+			if(amazon.showNum == 0)
 			{
-				api2.ShowIn();
+				amazon.ShowIn();
 				Debug.LogWarning("SHOW FINAL INTERSTETIAL");
 			}
 		}
